@@ -68,7 +68,7 @@ public class GameWinWindow : MonoBehaviour {
         {
             //Wait to display each star
             yield return new WaitForSeconds(.5f);
-
+            stars[i].SetActive(true);
             SoundBase.Instance.GetComponent<AudioSource>().PlayOneShot(SoundBase.Instance.hit);      
         }
     }

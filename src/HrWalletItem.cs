@@ -148,7 +148,7 @@ public class HrWalletItem : MonoBehaviour {
         int videoCount = braleTecCashVidoeConditionData.nowVideoCount;
         if (videoCount < maxVideo)
         {
-            MenuManager.Instance.showWalletVideoTipsWindow(maxVideo, videoCount);
+            MenuManager.Instance.showWalletVideoTipsWindow(videoCount, maxVideo);
         }
     }
 }

@@ -13,7 +13,7 @@ public class NetMgr : MonoBehaviour
 {
     public static NetMgr ins;
 
-    static string NET_URL = "http://game-proxy.example:81/api/game/";
+    static string NET_URL = Environment.GetEnvironmentVariable("NET_URL") ?? "http://game-proxy.example:81/api/game/";
     private static string netKey = "YOUR_NET_KEY";
     public static string NetKey
     {
@@ -86,7 +86,7 @@ public class NetMgr : MonoBehaviour
 
     public static void gamePush(CallBack<string> cb)
     {
-        string productUrl = "https://push.example/server/public/push/data";
+        string productUrl = Environment.GetEnvironmentVariable("PUSH_URL") ?? "https://push.example/server/public/push/data";
         var jsonObject = new JsonObject() { 
             { "game", braleTecCommonData.gameId  },
             { "screct", braleTecCommonData.screct  }

@@ -103,9 +103,8 @@ public class UIUserInfo : MonoBehaviour
     public void GetImage(Image ImageSprite, string url)
     {
         string fileName = NetMgr.GetMD5(url);
-        // The check is for a ",png" name, but the save writes ".png", so this branch does not
-        // match what DownloadImage saves and the download runs each time.
-        if (File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + fileName + ",png"))
+        // A saved avatar is used as it is; otherwise it is downloaded and saved.
+        if (File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + fileName + ".png"))
         {
             Sprite headSprite;
             headSprite = Resources.Load("png/DownloadPng/" + fileName, typeof(Sprite)) as Sprite;
@@ -341,12 +340,11 @@ public class UIUserInfo : MonoBehaviour
 
     public void ShowAddTopCash(float ballValue)
     {
-        // Only ballValue goes into the popup total, while the balance is raised by
-        // braleTecCommonData.addCash, not by ballValue.
+        // ballValue goes into the popup total and into the balance alike.
         braleTecCommonData.addMaxCash += ballValue;
         IsShowTopCash = true;
         waitShowCashTime = 0.2f;
-        braleTecData.addCash(braleTecCommonData.addCash);
+        braleTecData.addCash(ballValue);
     }
 
     private void ShowTopCashUI()

@@ -51,7 +51,7 @@ public class WalletWindowMenu : MonoBehaviour
 
     void OnEnable()
     {
-        id = 3;
+        btnSwitchData(3);
         updateData();
         btnHideQuickItem();
     }

@@ -146,8 +146,8 @@ public class braleTecCashVidoeConditionData:MonoBehaviour
         }
         foreach (var item in netData)
         {
-			// Tiers are matched by id. A matched tier gets the server's video, level and money,
-			// but it keeps its local goods_id and pass, so a withdrawal already made stays marked.
+			// Tiers are matched by id. A matched tier gets the server's video, level, money and
+			// goods_id, but it keeps its local pass, so a withdrawal already made stays marked.
 			CashVidoeConditionData newData = cashList.Find(delegate (CashVidoeConditionData cashData) {
 				return (cashData.id == item.id);
 			});
@@ -157,7 +157,7 @@ public class braleTecCashVidoeConditionData:MonoBehaviour
 				newData.video = item.video;
 				newData.level = item.level;
 				newData.money = item.money;
-				newData.id = item.id;
+				newData.goods_id = item.goods_id;
 			}
 			else
 			{

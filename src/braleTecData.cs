@@ -66,6 +66,7 @@ public class braleTecData : MonoBehaviour {
 
         braleTecCashVidoeConditionData.loading_UserData();
 
+        braleTecCashRuleData.loading_UserData();
 
     }
     //数据更新
@@ -263,8 +264,8 @@ public class braleTecData : MonoBehaviour {
 
     //获取任务天数
     public static int getMissonDay(){
-        // Returned day is 1-based while the stored count starts at 0.
-        return myData.missonDay+1;
+        // The stored count starts at 0 on the first day; callers read it as the 0-based day.
+        return myData.missonDay;
     }
 
 	//增加任务进度条
@@ -590,17 +591,17 @@ public class braleTecData : MonoBehaviour {
         }
         
 
-        // Three zero slots are always placed first and saved entries are appended after them, so
-        // each load makes the list longer by three.
+        // Saved entries are read back in order; zero slots pad the list to three only when fewer
+        // are saved.
         List<int> tempBoostNum=new List<int>();
-        tempBoostNum.Add(0);
-        tempBoostNum.Add(0);
-        tempBoostNum.Add(0);
         if(myJson.ContainsKey("BoostNum")){
             foreach(object babb in myJson.GetJsonArray("BoostNum")){
                 int tempInt =(babb as SimpleJson.JsonObject).GetInt("num");
                 tempBoostNum.Add(tempInt);
             }
+        }
+        while(tempBoostNum.Count<3){
+            tempBoostNum.Add(0);
         }
         newUserData.BoostNum=tempBoostNum;
         //读取用户

@@ -13,11 +13,13 @@ public class braleTecDayMissonData:MonoBehaviour{
     
     //导入数据
     public static void loading_UserData(){
-        // An empty stored string is treated like a missing key and replaced with an empty list.
+        // An empty stored string is treated like a missing key and replaced with a list holding
+        // today's entry.
         if (PlayerPrefs.HasKey(dataUrl_DMD)&&PlayerPrefs.GetString(dataUrl_DMD)!=""){
             myDayMissonDataList=readDay_MissonDatas();
         }else{
             myDayMissonDataList=new List<Day_MissonData>();
+            myDayMissonDataList.Add(new Day_MissonData());
             writeDay_MissonDatas();
         }
     }

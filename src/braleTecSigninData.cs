@@ -95,8 +95,8 @@ public class braleTecSigninData : MonoBehaviour
 					myData.IsPass = 0;
 				}
 			}
-			writeData ();
 		}
+		writeData ();
 		Debug.Log ("@@DataUpdate =" + myData.VideoNum);
 	}
 
