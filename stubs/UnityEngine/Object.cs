@@ -315,6 +315,8 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = Time.unscaledDeltaTime = dt;
             Time.now += dt;
+            foreach (AsyncOperation op in operations.ToList()) op.Tick();
+            operations.RemoveAll(o => o.isDone);
             SdkActivity.Deliver();
             foreach (MonoBehaviour b in Live().ToList())
                 if (b.live && !b.started) { b.started = true; Send(b, "Start"); }
@@ -325,8 +327,6 @@ namespace UnityEngine
                 invokes.Remove(inv);
                 if (inv.target) Send(inv.target, inv.method);
             }
-            foreach (AsyncOperation op in operations.ToList()) op.Tick();
-            operations.RemoveAll(o => o.isDone);
             foreach (Coroutine co in coroutines.ToList())
                 if (!co.done && co.ready()) co.Step();
             coroutines.RemoveAll(c => c.done || !c.owner);
