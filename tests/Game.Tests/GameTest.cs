@@ -38,7 +38,24 @@ public abstract class GameTest
     protected static T Add<T>(string name, Transform parent = null, bool active = true) where T : Component
         => Obj(name, parent, active).AddComponent<T>();
 
-    protected static Text Label(string name, Transform parent) => Add<Text>(name, parent);
+    /// <summary>A window with its script and, under it, an object for each UI field the script declares, as the scene holds them.</summary>
+    protected static T Window<T>(bool active = false, Action<T> wire = null) where T : MonoBehaviour
+    {
+        T w = null;
+        EngineHost.Build(() =>
+        {
+            GameObject go = Obj(typeof(T).Name, null, active);
+            w = go.AddComponent<T>();
+            foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+            {
+                if (f.FieldType == typeof(GameObject)) f.SetValue(w, Obj(f.Name, go.transform));
+                else if (typeof(Transform).IsAssignableFrom(f.FieldType)) f.SetValue(w, Obj(f.Name, go.transform).transform);
+                else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(w, Obj(f.Name, go.transform).AddComponent(f.FieldType));
+            }
+            wire?.Invoke(w);
+        });
+        return w;
+    }
 
     /// <summary>The main screen's hub with the windows a test names, each hidden, as the scene holds them.</summary>
     protected static MenuManager Menu()
