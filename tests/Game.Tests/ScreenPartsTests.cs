@@ -121,8 +121,6 @@ public class ScreenPartsTests : GameTest
     [Fact]
     public void The_wallet_level_rises_with_the_level_wins_and_clears()
     {
-        MenuManager menu = Menu();
-        Add<SoundBase>("SoundBase");
         GameWinWindow win = Window<GameWinWindow>(false, w => w.stars = new[] { Obj("s1", w.transform), Obj("s2", w.transform), Obj("s3", w.transform) });
         for (int i = 0; i < 5; i++)
         {
