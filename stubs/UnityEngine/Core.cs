@@ -224,8 +224,14 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
+        /// <summary>The calls a prefab file names (script and method), run before the listeners as Unity does.</summary>
+        internal readonly List<(Component target, string method)> persistent = new List<(Component, string)>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void Invoke() { foreach (UnityAction call in calls.ToList()) call(); }
+        public void Invoke()
+        {
+            foreach (var (target, method) in persistent) target.GetType().GetMethod(method).Invoke(target, null);
+            foreach (UnityAction call in calls.ToList()) call();
+        }
     }
 }
 

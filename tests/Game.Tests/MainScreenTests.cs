@@ -272,15 +272,15 @@ public class MainScreenTests : GameTest
         EngineHost.Frame();
         NewPlayerGift tasks = menu.NewPlayerGift.GetComponent<NewPlayerGift>();
         UIMissonItem video = Row(tasks, 2);
-        video.toVideo();
+        video.btnVideo.onClick.Invoke();
         EngineHost.Frame();
         Assert.Equal("1/2", video.lbSbr.text);
         EngineHost.Seconds(1.1f);
-        video.toVideo();
+        video.btnVideo.onClick.Invoke();
         EngineHost.Frame();
         Assert.True(video.btnGetMisson.gameObject.activeSelf);
 
-        video.toReceive();
+        video.btnGetMisson.onClick.Invoke();
         Assert.Equal("任务完成", menu.Tip());
         Assert.Equal(10, braleTecData.getMissonSpeed());
         Assert.True(video.btnStop.gameObject.activeSelf);
@@ -288,7 +288,7 @@ public class MainScreenTests : GameTest
 
         braleTecData.DataUpdate();
         tasks.btnDayList[0].GetComponent<Button>().onClick.Invoke();
-        video.toVideo();
+        video.btnVideo.onClick.Invoke();
         Assert.Equal("活动已过期", menu.Tip());
     }
 
@@ -302,19 +302,19 @@ public class MainScreenTests : GameTest
         NewPlayerGift tasks = menu.NewPlayerGift.GetComponent<NewPlayerGift>();
         UIMissonItem wheel = Row(tasks, 0), bonus = Row(tasks, 1), red = Row(tasks, 2);
 
-        wheel.toFisish();
+        wheel.btnFinish.onClick.Invoke();
         Assert.True(menu.turnTableWindow.activeSelf);
         braleTecFuliData.resetFuliWaitTime();
-        bonus.toFisish();
+        bonus.btnFinish.onClick.Invoke();
         Assert.Equal("活动尚未开始", menu.Tip());
         braleTecFuliData.delFuli_waitTime(600);
-        bonus.toFisish();
+        bonus.btnFinish.onClick.Invoke();
         Assert.True(menu.ClickRewardWindow.activeSelf);
-        red.toFisish();
+        red.btnFinish.onClick.Invoke();
         Assert.True(menu.redPackCashWindow.activeSelf);
         Assert.Equal("领红包", braleTecCommonData.myOpenRedPackWindowData.Single().name);
         for (int i = 0; i < 5; i++) braleTecQuickRedPackData.userQuickRedPackTime();
-        red.toFisish();
+        red.btnFinish.onClick.Invoke();
         Assert.Equal("请明天再来", menu.Tip());
     }
 

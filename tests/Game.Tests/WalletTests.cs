@@ -20,6 +20,8 @@ public class WalletTests : GameTest
 
     static HrWalletItem Tier(MenuManager menu, int i) => menu.hrWalletWindow.GetComponent<walletHRWindow>().walletView_Contect.GetChild(i).GetComponent<HrWalletItem>();
 
+    static void Tap(GameObject button) => button.GetComponent<Button>().onClick.Invoke();
+
     [Fact]
     public void The_video_condition_tiers_are_listed_and_a_withdrawal_posts_userCash()
     {
@@ -36,17 +38,17 @@ public class WalletTests : GameTest
         Assert.Equal("通过第10关解锁", Tier(menu, 1).lblockType.text);
         Assert.Equal("(当前5关)", Tier(menu, 1).lblockType2_nowLevel.text);
 
-        first.Tixian();
+        Tap(first.TixianButton);
         Assert.Equal("当前余额不足，无法提现", menu.Tip());
         braleTecData.addCash(1f);
-        first.Tixian();
+        Tap(first.TixianButton);
         Assert.Equal("提现成功！", menu.Tip());
         Assert.Contains("\"goods_id\":\"88001\"", server.Body("/api/game/userCash"));
         Assert.Contains("\"amount\":30", server.Body("/api/game/userCash"));
         Assert.Equal(1, braleTecCashVidoeConditionData.GetData(0).pass);
         Assert.True(first.TixianLockEnd.activeSelf);
-        first.Tixian();
-        first.Tixian();
+        Tap(first.TixianButton);
+        Tap(first.TixianButton);
         Assert.Equal("今日已提现,请明日再来", menu.Tip());
     }
 
@@ -79,12 +81,12 @@ public class WalletTests : GameTest
         braleTecData.showLevel = 6;
         braleTecCashVidoeConditionData.AddVideoCount();
         menu.hrWalletWindow.SetActive(true);
-        Tier(menu, 1).LockTixian();
+        Tap(Tier(menu, 1).TixianLockButton);
         Assert.Equal("需通过10关,当前5关", menu.Tip());
-        Tier(menu, 0).LockTixian();
+        Tap(Tier(menu, 0).TixianLockButton);
         Assert.Equal("需累积观看视频广告<color=#EB564F>15次</color>，当前次数<color=#EB564F>1次</color>.", menu.videoTipsWindow.GetComponent<walletVideoTipsWindow>().lbDescribe.text);
         braleTecData.showLevel = 16;
-        Tier(menu, 2).LockTixian();
+        Tap(Tier(menu, 2).TixianLockButton);
         Assert.Equal("成功提现上一档位后解锁", menu.Tip());
     }
 
