@@ -281,7 +281,6 @@ public class AsMgr : MonoBehaviour
 
     public void isEnabledNoticeCallBack(string content)
     {//1开启了权限 0没有开启权限
-        content = "1";
         if(content == "0")
         {
             braleTecCommonData.isOpenNotice = false;

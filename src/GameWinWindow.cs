@@ -36,7 +36,6 @@ public class GameWinWindow : MonoBehaviour {
         braleTecDayMissonData.addDay_MissonData("tiaozhan");//完成一次是任务通关
         addCashNum = braleTecData.saveLineCash(braleTecData.calculationCash());
         addDoubleCashNum = braleTecData.getCashPower()*addCashNum;
-        addDoubleCashNum = 1;
 
         lbDoubleCash.text = braleTecData.powerUp_Cash(addDoubleCashNum);
         lbTips.text = "领取后可获得:"+addDoubleCashNum+"元";

@@ -54,8 +54,9 @@ public class NetMgr : MonoBehaviour
             streamReader.Dispose();
             cb(str1.ToString());
         }
-        catch (WebException)
+        catch (WebException ex)
         {
+            response = ex.Response as HttpWebResponse;
             if (cbFail != null)
             {
                 cbFail();

@@ -135,6 +135,7 @@ public class UIUserInfo : MonoBehaviour
             string fileName = NetMgr.GetMD5(url) + ".png";
             SaveTextureToFile(texture, fileName);
         }
+        www.Dispose();
     }
     private void SaveTextureToFile(Texture2D texture, string url)
     {

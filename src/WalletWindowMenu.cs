@@ -203,7 +203,7 @@ public class WalletWindowMenu : MonoBehaviour
 
 
 
-        int money = (int)(tixianNum * 100f);
+        int money = (int)Math.Round(tixianNum * 100f);
         SimpleJson.JsonObject dic = new SimpleJson.JsonObject();
 
         dic.Add("openid", braleTecData.myUserInfo().openid);

@@ -403,7 +403,7 @@ public class WalletWindowMenu2 : MonoBehaviour
 
     void Post_Tixian(float tixianNum)
     {
-        int money = (int)(tixianNum * 100f);
+        int money = (int)Math.Round(tixianNum * 100f);
         SimpleJson.JsonObject dic = new SimpleJson.JsonObject();
 
         dic.Add("openid", braleTecData.myUserInfo().openid);

@@ -111,6 +111,7 @@ public class braleTecCashVidoeConditionData:MonoBehaviour
 		// The list is swapped in only after every item has been read, so a throw partway through
 		// leaves the old list in place.
 		cashList = newList;
+		CountNowLevel();
     }
     public static void writeData()
     {

@@ -50,7 +50,7 @@ public class walletHRWindow : MonoBehaviour {
             return;
         }
         //转换为分
-        int tixianAmount = (int)(tixianNum * 100);
+        int tixianAmount = (int)System.Math.Round(tixianNum * 100);
 
         JsonObject post_json = new JsonObject();
         post_json.Add("openid", braleTecData.myUserInfo().openid);

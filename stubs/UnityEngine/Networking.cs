@@ -52,5 +52,7 @@ namespace UnityEngine.Networking
             Engine.operations.Add(op);
             return op;
         }
+
+        public void Dispose() { }
     }
 }

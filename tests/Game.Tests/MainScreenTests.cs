@@ -31,8 +31,9 @@ public class MainScreenTests : GameTest
         GameWinWindow win = Win();
         win.gameObject.SetActive(true);
 
-        Assert.Equal("10000", win.lbDoubleCash.text);
-        Assert.Equal("领取后可获得:1元", win.lbTips.text);
+        float reward = float.Parse(win.lbTips.text[7..^1]);
+        Assert.InRange(reward, 0.7f, 1f);
+        Assert.Equal((reward * 10000).ToString("0"), win.lbDoubleCash.text);
         Assert.Equal(1, braleTecDayMissonData.GetDay_MissonData(0, "tiaozhan"));
         Assert.False(win.btnClose.activeSelf);
         EngineHost.Seconds(3f);
@@ -47,10 +48,11 @@ public class MainScreenTests : GameTest
 
         win.doubleGetCash();
         EngineHost.Frames(2);
-        Assert.Equal(1f, braleTecData.getCash());
+        Assert.Equal(reward, braleTecData.getCash(), 3);
         Assert.Equal("闯关红包", braleTecWalletData.myWalleData().Last().type);
         Assert.True(menu.cashWindow.activeSelf);
         Assert.False(win.gameObject.activeSelf);
+        Assert.Contains(Enumerable.Range(0, 4).Select(_ => { win.gameObject.SetActive(true); win.gameObject.SetActive(false); return win.lbTips.text; }).ToList(), t => t != "领取后可获得:1元");
     }
 
     [Theory]

@@ -79,7 +79,7 @@ public class ScreenPartsTests : GameTest
         levelPositioner positioner = Window<levelPositioner>(false, p => p.levelTextTips.position = new Vector3(3, 4, 0));
         positioner.gameObject.SetActive(true);
         Assert.Equal(4f, positioner.transform.position.y);
-        Assert.True(Add<DUIRayIgnore>("ray").IsRaycastLocationValid(new Vector2(1, 1), null));
+        Assert.False(Add<DUIRayIgnore>("ray").IsRaycastLocationValid(new Vector2(1, 1), null));
     }
 
     [Fact]

@@ -88,6 +88,10 @@ public class WalletTests : GameTest
         braleTecData.showLevel = 16;
         Tap(Tier(menu, 2).TixianLockButton);
         Assert.Equal("成功提现上一档位后解锁", menu.Tip());
+        PlayerPrefs.SetInt("QMPPL_ShowLevel", 16);
+        braleTecData.loading_UserData();
+        Tap(Tier(menu, 2).TixianLockButton);
+        Assert.Equal("需累积观看视频广告<color=#EB564F>50次</color>，当前次数<color=#EB564F>1次</color>.", menu.videoTipsWindow.GetComponent<walletVideoTipsWindow>().lbDescribe.text);
     }
 
     static Button TierButton(string name, Transform parent, int level = 0)
