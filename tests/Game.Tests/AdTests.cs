@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 5-7: the platform-SDK bridge, the rewarded video and the ad pacing.</summary>
+/// <summary>The platform-SDK bridge, the rewarded video and the ad pacing.</summary>
 public class AdTests : GameTest
 {
     static AsMgr Sdk()

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 9-12 and 19: level complete, the red-packet queue, the header, the daily tasks and the new-player packet.</summary>
+/// <summary>Level complete, the red-packet queue, the header, the daily tasks and the new-player packet.</summary>
 public class MainScreenTests : GameTest
 {
     static int Sent(string method) => SdkActivity.Calls.Count(c => c.method == method);

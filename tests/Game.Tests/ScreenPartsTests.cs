@@ -5,7 +5,7 @@ using UnityEngine.Audio;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 21-24: the sound switch, the banner and small menus, the wallet work and the guidance focus.</summary>
+/// <summary>The sound switch, the banner and small menus, the wallet work and the guidance focus.</summary>
 public class ScreenPartsTests : GameTest
 {
     static int Sent(string method) => SdkActivity.Calls.Count(c => c.method == method);

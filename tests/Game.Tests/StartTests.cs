@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1-4 and 8: the start-up screen, login, agreement, tip bubbles and the server API.</summary>
+/// <summary>The start-up screen, login, agreement, tip bubbles and the server API.</summary>
 public class StartTests : GameTest
 {
     [Fact]

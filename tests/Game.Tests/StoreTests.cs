@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 25-27: the save stores, the daily reset and the tables.</summary>
+/// <summary>The save stores, the daily reset and the tables.</summary>
 public class StoreTests : GameTest
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 13-18 and 20: the withdrawal windows, the records, log-off, the guide and the sign-in row.</summary>
+/// <summary>The withdrawal windows, the records, log-off, the guide and the sign-in row.</summary>
 public class WalletTests : GameTest
 {
     static void Login() => braleTecData.saveUserInfo(new UserInfo { openid = "o1" });
