@@ -33,22 +33,22 @@ public class BraleTecADData:MonoBehaviour
 
         JsonObject obj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl));
 
-        record_Data.StrategyLength = ((int)(obj.GetInt("StrategyLength")));
-        record_Data.StrategyID = ((int)(obj.GetInt("StrategyID")));
-        record_Data.ShowWindowProgress = ((int)(obj.GetInt("ShowWindowProgress")));
-        record_Data.ShowInterstitialProgress = ((int)(obj.GetInt("ShowInterstitialProgress")));
-        record_Data.CloseRadProgress = ((int)(obj.GetInt("CloseRadProgress")));
-        record_Data.MaxCloseRadProgress = ((int)(obj.GetInt("MaxCloseRadProgress")));
-        record_Data.MaxInterstitialProgress = ((int)(obj.GetInt("MaxInterstitialProgress")));
-        record_Data.MaxWindowProgress = ((int)(obj.GetInt("MaxWindowProgress")));
-        record_Data.show_shoot_times_fullvideo = ((int)(obj.GetInt("show_shoot_times_fullvideo")));
-        record_Data.max_show_shoot_times_fullvideo = ((int)(obj.GetInt("max_show_shoot_times_fullvideo")));
+        record_Data.StrategyLength = obj.GetInt("StrategyLength");
+        record_Data.StrategyID = obj.GetInt("StrategyID");
+        record_Data.ShowWindowProgress = obj.GetInt("ShowWindowProgress");
+        record_Data.ShowInterstitialProgress = obj.GetInt("ShowInterstitialProgress");
+        record_Data.CloseRadProgress = obj.GetInt("CloseRadProgress");
+        record_Data.MaxCloseRadProgress = obj.GetInt("MaxCloseRadProgress");
+        record_Data.MaxInterstitialProgress = obj.GetInt("MaxInterstitialProgress");
+        record_Data.MaxWindowProgress = obj.GetInt("MaxWindowProgress");
+        record_Data.show_shoot_times_fullvideo = obj.GetInt("show_shoot_times_fullvideo");
+        record_Data.max_show_shoot_times_fullvideo = obj.GetInt("max_show_shoot_times_fullvideo");
 
         List<int> Ad_Strategyret = new List<int>();
         // Both lists are stored as objects of the form {"num": n}, which matches writeData.
-        foreach (var item in (JsonArray)(obj.GetJsonArray("Ad_Strategy")))
+        foreach (var item in obj.GetJsonArray("Ad_Strategy"))
         {
-            int ret = ((int)((item as JsonObject).GetInt("num")));
+            int ret = (item as JsonObject).GetInt("num");
             Ad_Strategyret.Add(ret);
         }
         record_Data.Ad_Strategy = Ad_Strategyret;
@@ -57,9 +57,9 @@ public class BraleTecADData:MonoBehaviour
         // fullVideoIDList may be missing from older saves, so it defaults to empty.
         if (obj.ContainsKey("fullVideoIDList"))
         {
-            foreach (var item in (JsonArray)(obj.GetJsonArray("fullVideoIDList")))
+            foreach (var item in obj.GetJsonArray("fullVideoIDList"))
             {
-                int ret = ((int)((item as JsonObject).GetInt("num")));
+                int ret = (item as JsonObject).GetInt("num");
                 fullVideoIDListret.Add(ret);
             }
         }

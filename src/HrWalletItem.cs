@@ -44,7 +44,7 @@ public class HrWalletItem : MonoBehaviour {
         //初始化进度条
         int showLevel = (braleTecData.showLevel - 1);
         int videoCount = braleTecCashVidoeConditionData.nowVideoCount;
-        float progress = (float)videoCount / (float)maxVideo;
+        float progress = (float)videoCount / maxVideo;
         float cash = braleTecData.getCash();
 
         //需要谨记，如果不是当前ID，不需要知道是否通过

@@ -25,7 +25,7 @@ public class NeedToTixIan : MonoBehaviour {
 
         lbCash.text = "" + NowPassCash;
         lbNeedLevel.text = "通过第<color=#F4CF2E>" + NowPassLevel + "</color>关可提现";
-        Press.fillAmount = (float)((braleTecData.showLevel - 1)) / NowPassLevel; ;
+        Press.fillAmount = (float)(braleTecData.showLevel - 1) / NowPassLevel;
         lbCashPass.text = "" + NowPassCash;
 
     }

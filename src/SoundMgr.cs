@@ -47,7 +47,7 @@ public class SoundMgr : MonoBehaviour {
         // turned off.
         if (Off.activeSelf == false)
         {
-            ((Component)SoundBase.Instance).GetComponent<AudioSource>().volume = 0;
+            SoundBase.Instance.GetComponent<AudioSource>().volume = 0;
 
             InitScriptName.InitScript.sound = false;
             // This needs a scene object named "Music" with an AudioSource, or it throws.
@@ -58,7 +58,7 @@ public class SoundMgr : MonoBehaviour {
         }
         else
         {
-            ((Component)SoundBase.Instance).GetComponent<AudioSource>().volume = 1;
+            SoundBase.Instance.GetComponent<AudioSource>().volume = 1;
             InitScriptName.InitScript.sound = true;
             GameObject.Find("Music").GetComponent<AudioSource>().volume = 1;
             InitScriptName.InitScript.music = true;
@@ -68,7 +68,7 @@ public class SoundMgr : MonoBehaviour {
 
         // The saved values are 0 or 1 because the volumes were just set to exactly 0 or 1.
         PlayerPrefs.SetFloat("Music", GameObject.Find("Music").GetComponent<AudioSource>().volume);
-        PlayerPrefs.SetInt("Sound", (int)((Component)SoundBase.Instance).GetComponent<AudioSource>().volume);
+        PlayerPrefs.SetInt("Sound", (int)SoundBase.Instance.GetComponent<AudioSource>().volume);
 
         //音效设置
         PlayerPrefs.Save();

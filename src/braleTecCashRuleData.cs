@@ -107,9 +107,9 @@ public class braleTecCashRuleData:MonoBehaviour
 
         if (obj.ContainsKey("cashRuleDataJson"))
         {
-            foreach (var item in (JsonArray)(obj.GetJsonArray("cashRuleDataJson")))
+            foreach (var item in obj.GetJsonArray("cashRuleDataJson"))
             {
-                JsonObject itemJson = ((JsonObject)(item as JsonObject));
+                JsonObject itemJson = item as JsonObject;
                 CashRuleData cashRuleData = new CashRuleData();
                 cashRuleData.id = itemJson.GetInt("id");
                 cashRuleData.level = itemJson.GetInt("level");
@@ -122,9 +122,9 @@ public class braleTecCashRuleData:MonoBehaviour
         if (obj.ContainsKey("cashVideoJson"))
         {
             Dictionary<int, int> cashvideoData = new Dictionary<int, int>();
-            foreach (var item in (JsonArray)(obj.GetJsonArray("cashVideoJson")))
+            foreach (var item in obj.GetJsonArray("cashVideoJson"))
             {
-                JsonObject itemJson = ((JsonObject)(item as JsonObject));
+                JsonObject itemJson = item as JsonObject;
 
                 int jsonkey = itemJson.GetInt("Key");
                 int jsonvalue = itemJson.GetInt("Value");

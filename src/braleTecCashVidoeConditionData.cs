@@ -205,7 +205,7 @@ public class braleTecCashVidoeConditionData:MonoBehaviour
 		}
 		passLevel = nowData.level;
 		// money is stored in hundredths. For example, 30 becomes 0.3 and 100 becomes 1.
-		passCash = (float)Math.Round(((float)nowData.money / 100), 2);
+		passCash = (float)Math.Round(nowData.money / 100, 2);
 		NowID = nowData.id;
 	}
 	public static CashVidoeConditionData GetData(int id)

@@ -195,7 +195,7 @@ public class braleTecData : MonoBehaviour {
 
         myData.cash =  myData.cash + num;
         // Balance is rounded to 3 decimals after each add, so 0.1234 + 0 is kept as 0.123.
-        myData.cash = (float)Math.Round((double)myData.cash,3);
+        myData.cash = (float)Math.Round(myData.cash,3);
         cashPower = 1;
         writeUserData();
     }
