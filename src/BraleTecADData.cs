@@ -48,8 +48,7 @@ public class BraleTecADData:MonoBehaviour
         // Both lists are stored as objects of the form {"num": n}, which matches writeData.
         foreach (var item in obj.GetJsonArray("Ad_Strategy"))
         {
-            int ret = (item as JsonObject).GetInt("num");
-            Ad_Strategyret.Add(ret);
+            Ad_Strategyret.Add((item as JsonObject).GetInt("num"));
         }
         record_Data.Ad_Strategy = Ad_Strategyret;
 
@@ -59,8 +58,7 @@ public class BraleTecADData:MonoBehaviour
         {
             foreach (var item in obj.GetJsonArray("fullVideoIDList"))
             {
-                int ret = (item as JsonObject).GetInt("num");
-                fullVideoIDListret.Add(ret);
+                fullVideoIDListret.Add((item as JsonObject).GetInt("num"));
             }
         }
         record_Data.fullVideoIDList = fullVideoIDListret;

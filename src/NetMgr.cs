@@ -52,7 +52,7 @@ public class NetMgr : MonoBehaviour
             string str1 = streamReader.ReadToEnd();
             streamReceive.Close();
             streamReader.Dispose();
-            cb(str1.ToString());
+            cb(str1);
         }
         catch (WebException ex)
         {
@@ -115,7 +115,7 @@ public class NetMgr : MonoBehaviour
             string str1 = streamReader.ReadToEnd();
             streamReceive.Close();
             streamReader.Dispose();
-            cb(str1.ToString());
+            cb(str1);
         }
         catch (WebException ex)
         {
@@ -123,7 +123,7 @@ public class NetMgr : MonoBehaviour
             {
                 using (StreamReader reader = new StreamReader(ex.Response.GetResponseStream(), Encoding.UTF8))
                 {
-                    var str2 = reader.ReadToEnd();
+                    reader.ReadToEnd();
                 }
             }
         }

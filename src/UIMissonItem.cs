@@ -265,8 +265,6 @@ public class UIMissonItem : MonoBehaviour
     /// </summary>
     public void toReceive()
     {
-        var mySigninData = braleTecData.getMissonDay();
-
         MenuManager.Instance.ShowCommonNews("任务完成");
         braleTecData.addMissonSpeed(itemData.activty);
         bool isIn = true;

@@ -106,9 +106,7 @@ public class UIUserInfo : MonoBehaviour
         // A saved avatar is used as it is; otherwise it is downloaded and saved.
         if (File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + fileName + ".png"))
         {
-            Sprite headSprite;
-            headSprite = Resources.Load("png/DownloadPng/" + fileName, typeof(Sprite)) as Sprite;
-            ImageSprite.sprite = headSprite;
+            ImageSprite.sprite = Resources.Load("png/DownloadPng/" + fileName, typeof(Sprite)) as Sprite;
         }
         else
         {

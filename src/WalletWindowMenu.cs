@@ -216,10 +216,9 @@ public class WalletWindowMenu : MonoBehaviour
         dic.Add("sign", signStr);
         NetMgr.post("gameCash", dic.ToString(), (res) =>
         {
-            string str = res;
-            if (str != null && str != "")
+            if (res != null && res != "")
             {
-                SimpleJson.JsonObject data1 = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonObject>(str);
+                SimpleJson.JsonObject data1 = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonObject>(res);
                 Debug.Log("##>>>>>>>[nomalCash_code]:" + data1.GetInt("code") + " msg " + data1.GetString("msg"));
                 if (data1.GetInt("code") == 0)
                 {

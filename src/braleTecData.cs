@@ -29,8 +29,6 @@ public class braleTecData : MonoBehaviour {
         }
         else
         {
-            // levelOpen is read but not kept; only showLevel is carried in memory.
-            int levelOpen=PlayerPrefs.GetInt("QMPPL_OpenLevel");
             showLevel=PlayerPrefs.GetInt("QMPPL_ShowLevel");
         }
 
@@ -596,8 +594,7 @@ public class braleTecData : MonoBehaviour {
         List<int> tempBoostNum=new List<int>();
         if(myJson.ContainsKey("BoostNum")){
             foreach(object babb in myJson.GetJsonArray("BoostNum")){
-                int tempInt =(babb as SimpleJson.JsonObject).GetInt("num");
-                tempBoostNum.Add(tempInt);
+                tempBoostNum.Add((babb as SimpleJson.JsonObject).GetInt("num"));
             }
         }
         while(tempBoostNum.Count<3){

@@ -45,9 +45,7 @@ public class braleTecTixianData : MonoBehaviour
 			foreach (var item  in jsonArray)
 			{
 				var jsonObject = item as  JsonObject;
-				int myid = 0;
-				myid = jsonObject.GetInt ("ID");
-				newList.Add (myid);
+				newList.Add (jsonObject.GetInt ("ID"));
 			}
 		}
 		return newList;

@@ -105,10 +105,7 @@ public class loading : MonoBehaviour
         
         if (AsMgr.ins)
         {
-            if (AsMgr.ins)
-            {
-                AsMgr.ins.statisticalYMEvents("loading_end", "1");
-            }
+            AsMgr.ins.statisticalYMEvents("loading_end", "1");
             if (braleTecData.getNewPlayerGuide() == 0)
             {
                 AsMgr.ins.statisticalYMEvents("new_loading_end", "1");
@@ -219,11 +216,10 @@ public class loading : MonoBehaviour
 
         NetMgr.post("gameSetting", data.ToString(), res =>
         {
-            string back_data = res;
             // A null or empty reply skips everything, including the local fallback.
-            if (back_data != null && back_data != "")
+            if (res != null && res != "")
             {
-                JsonObject statusObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(back_data);
+                JsonObject statusObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(res);
                 if (statusObject.GetInt("code") == 0)
                 {
                     JsonObject jsonObject = statusObject.GetJsonObject("data");

@@ -63,10 +63,9 @@ public class walletHRWindow : MonoBehaviour {
         post_json.Add("sign", md5);
         NetMgr.post("userCash", post_json.ToString(), delegate (string res)
         {
-            string _res = res;
-            if (_res != null && _res != "")
+            if (res != null && res != "")
             {
-                JsonObject obj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(_res);
+                JsonObject obj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(res);
                 if (obj.GetInt("code") == 0)
                 {
                     braleTecCashVidoeConditionData.SuccessTixian(goodsid);//跳转下一档
