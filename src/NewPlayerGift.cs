@@ -54,7 +54,7 @@ public class NewPlayerGift : MonoBehaviour {
             missonProgress.fillAmount = (float)(missonProgressNum) / braleTecCommonData.missonProgress_Pass2*0.94f;
         else
         {
-            int progress = missonProgressNum - 35;
+            int progress = missonProgressNum - braleTecCommonData.missonProgress_Pass1;
             missonProgress.fillAmount = (float)(progress) / (braleTecCommonData.missonProgress_Pass2 - braleTecCommonData.missonProgress_Pass1)*0.56f+0.38f;
         }
     }

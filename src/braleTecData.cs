@@ -159,12 +159,10 @@ public class braleTecData : MonoBehaviour {
     //玩家升级
     public static void levelUp(){
         // showLevel keeps growing past maxLevel, while the unlocked level stored wraps within
-        // 1..100. Example: showLevel 101 stores 1, showLevel 200 stores 100.
+        // 1..maxLevel. Example: showLevel 101 stores 1, showLevel 200 stores 100.
         showLevel=showLevel+1;
         if(showLevel%maxLevel!=0){
-            // The literal 100 assumes maxLevel stays 100; changing one without the other breaks
-            // the wrap.
-            PlayerPrefs.SetInt("QMPPL_OpenLevel",showLevel%100);
+            PlayerPrefs.SetInt("QMPPL_OpenLevel",showLevel%maxLevel);
         }
         else
         {
