@@ -43,9 +43,9 @@ public class GameWinWindow : MonoBehaviour {
         btnClose.gameObject.SetActive(false);
         BraleTecWorkData.AddMissonProgress(3, 1);
         braleTecCommonData.gameType = "";
-        Vector3 ppp = redPackBG.transform.localPosition;
-        ppp.y = 125;
-        redPackBG.transform.localPosition = ppp;
+        Vector3 packPos = redPackBG.transform.localPosition;
+        packPos.y = 125;
+        redPackBG.transform.localPosition = packPos;
         Invoke("ShowbtnClose", 3);
     }
     private void ShowbtnClose()
@@ -55,10 +55,10 @@ public class GameWinWindow : MonoBehaviour {
     public void OnAnimationFinished()
     {
         StartCoroutine(MenuCompleteCor());
-        Vector3 ppp = redPackBG.transform.localPosition;
-        ppp.y = 225;
+        Vector3 packPos = redPackBG.transform.localPosition;
+        packPos.y = 225;
 
-        iTween.MoveTo(redPackBG, iTween.Hash("position", ppp, "time", 0.1f, "easetype", iTween.EaseType.linear, "islocal", true));
+        iTween.MoveTo(redPackBG, iTween.Hash("position", packPos, "time", 0.1f, "easetype", iTween.EaseType.linear, "islocal", true));
 
     }
     IEnumerator MenuCompleteCor()

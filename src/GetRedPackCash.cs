@@ -10,7 +10,7 @@ public class GetRedPackCash : MonoBehaviour {
     public GameObject HandTips;
     private float addCashNum;//中途获得的红包
     private float addDoubleCashNum;//翻倍领取获得的红包
-    private OpenRedPackWindowData _ORPWD;
+    private OpenRedPackWindowData _redPackData;
     void Start () {
 
 	}
@@ -21,33 +21,33 @@ public class GetRedPackCash : MonoBehaviour {
             closeMenu();
             return;
         }
-        _ORPWD = braleTecCommonData.myOpenRedPackWindowData[0];
+        _redPackData = braleTecCommonData.myOpenRedPackWindowData[0];
         braleTecCommonData.myOpenRedPackWindowData.RemoveAt(0);
-        if(_ORPWD.isDouble)
+        if(_redPackData.isDouble)
         {
             addCashNum = braleTecData.saveLineCash(braleTecData.calculationCash());
             addDoubleCashNum = braleTecData.getCashPower() * addCashNum;
         }
         else
         {
-            if (_ORPWD.cashNum == 0)
+            if (_redPackData.cashNum == 0)
             {
                 addDoubleCashNum = braleTecData.saveLineCash(braleTecCommonData.popoCash);
             }
             else
-                addDoubleCashNum = _ORPWD.cashNum;
+                addDoubleCashNum = _redPackData.cashNum;
         }
         lbDoubleCash.text = braleTecData.powerUp_Cash(addDoubleCashNum);
         lbTips.text = "领取后可获得:" + addDoubleCashNum.ToString("0.00") + "元";
         btnClose.gameObject.SetActive(false);
         HandTips.SetActive(false);
 
-        Vector3 ppp = redPackBG.transform.localPosition;
-        ppp.y = 125;
+        Vector3 packPos = redPackBG.transform.localPosition;
+        packPos.y = 125;
 
-        iTween.MoveTo(redPackBG, iTween.Hash("position", ppp, "time", 0.2f, "easetype", iTween.EaseType.linear, "islocal", true));
+        iTween.MoveTo(redPackBG, iTween.Hash("position", packPos, "time", 0.2f, "easetype", iTween.EaseType.linear, "islocal", true));
 
-        if(_ORPWD.name != "评分_GOOD")
+        if(_redPackData.name != "评分_GOOD")
             Invoke("ShowbtnClose", 3);
     }
     private void ShowbtnClose()
@@ -56,10 +56,10 @@ public class GetRedPackCash : MonoBehaviour {
     }
     public void OnAnimationFinished()
     {
-        Vector3 ppp = redPackBG.transform.localPosition;
-        ppp.y = 225;
+        Vector3 packPos = redPackBG.transform.localPosition;
+        packPos.y = 225;
        
-        iTween.MoveTo(redPackBG, iTween.Hash("position", ppp, "time", 0.1f, "easetype", iTween.EaseType.linear, "islocal", true));
+        iTween.MoveTo(redPackBG, iTween.Hash("position", packPos, "time", 0.1f, "easetype", iTween.EaseType.linear, "islocal", true));
       
     }
     // Update is called once per frame
@@ -76,7 +76,7 @@ public class GetRedPackCash : MonoBehaviour {
     {
         if(AsMgr.ins)
         {
-            if(_ORPWD.name == "领红包")//通过解锁红包
+            if(_redPackData.name == "领红包")//通过解锁红包
             {
                 AsMgr.ins.showVideoAd(delegate ()
                 {
@@ -86,7 +86,7 @@ public class GetRedPackCash : MonoBehaviour {
                     addCash(addDoubleCashNum);
                 });
             }
-            else if(_ORPWD.name == "泡泡红包")//泡泡红包
+            else if(_redPackData.name == "泡泡红包")//泡泡红包
             {
                 AsMgr.ins.statisticalYMEvents("new_qipao_success", "1");
                 braleTecData.addPopoRedPack(-1);
@@ -108,7 +108,7 @@ public class GetRedPackCash : MonoBehaviour {
                 else
                     addCash(addDoubleCashNum);
             }
-            else if (_ORPWD.name == "评分_GOOD")//评分太好
+            else if (_redPackData.name == "评分_GOOD")//评分太好
             {
                 AsMgr.ins.statisticalYMEvents("good_success", "1");
                 if (BraleTecHrAdData.isShowGoodAD())
@@ -119,7 +119,7 @@ public class GetRedPackCash : MonoBehaviour {
                 }
                 addCash(addDoubleCashNum);
             }
-            else if (_ORPWD.name == "评分_GREAT")//评分完美
+            else if (_redPackData.name == "评分_GREAT")//评分完美
             {
                 AsMgr.ins.statisticalYMEvents("perfect_success", "1");
                 if (BraleTecHrAdData.isShowPERFECTAD())
@@ -184,7 +184,7 @@ public class GetRedPackCash : MonoBehaviour {
         braleTecData.addCash(num);
         walletData mywalletData = new walletData();
         mywalletData.cashNum = num;
-        mywalletData.type = _ORPWD.name;
+        mywalletData.type = _redPackData.name;
         System.DateTime dt = DateTime.Now;
         dt = dt.ToLocalTime();
         mywalletData.DataTime = dt.ToString();

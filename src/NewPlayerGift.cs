@@ -115,7 +115,7 @@ public class NewPlayerGift : MonoBehaviour {
 
     public void switchDay_misson()
     {
-        int response_Count = MissonView_Contect.childCount;
+        int nowCount = MissonView_Contect.childCount;
         List<missonData> thisDay_missonData = new List<missonData>();
         for (int i = 0; i < myMissonData.Count; i++)
         {
@@ -126,21 +126,21 @@ public class NewPlayerGift : MonoBehaviour {
         }
         for (int i = 0; i < thisDay_missonData.Count; i++)
         {
-            if (i < response_Count)
+            if (i < nowCount)
             {
                 MissonView_Contect.GetChild(i).GetComponent<UIMissonItem>().InitMissonItem(day, thisDay_missonData[i]);
                 MissonView_Contect.GetChild(i).gameObject.SetActive(true);
             }
             else
             {
-                GameObject m_function = Instantiate(Resources.Load("Prefabs/MissonItem"), Vector3.zero, Quaternion.identity) as GameObject;
-                m_function.transform.SetParent(MissonView_Contect);
-                m_function.transform.localPosition = Vector3.zero;
-                m_function.transform.localScale = Vector3.one;
-                m_function.GetComponent<UIMissonItem>().InitMissonItem(day, thisDay_missonData[i]);
+                GameObject newItem = Instantiate(Resources.Load("Prefabs/MissonItem"), Vector3.zero, Quaternion.identity) as GameObject;
+                newItem.transform.SetParent(MissonView_Contect);
+                newItem.transform.localPosition = Vector3.zero;
+                newItem.transform.localScale = Vector3.one;
+                newItem.GetComponent<UIMissonItem>().InitMissonItem(day, thisDay_missonData[i]);
             }
         }
-        for (int i = thisDay_missonData.Count; i < response_Count; i++)
+        for (int i = thisDay_missonData.Count; i < nowCount; i++)
         {
             MissonView_Contect.GetChild(i).gameObject.SetActive(false);
         }

@@ -114,7 +114,7 @@ public class UIUserInfo : MonoBehaviour
         }
     }
 
-    IEnumerator DownloadImage(Image ImgHeadurl, string url)
+    IEnumerator DownloadImage(Image imgHead, string url)
     {
         // On a network or HTTP error nothing changes and the current sprite stays.
         UnityWebRequest www = UnityWebRequest.Get(url);
@@ -127,7 +127,7 @@ public class UIUserInfo : MonoBehaviour
             texture = downloadTexture.texture;
             // Pivot (0,0) puts the pivot at the bottom-left corner of the sprite.
             Sprite headSprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            ImgHeadurl.sprite = headSprite;
+            imgHead.sprite = headSprite;
             // The file is named after the MD5 of the URL, so the same URL always maps to the same
             // file.
             string fileName = NetMgr.GetMD5(url) + ".png";
@@ -135,7 +135,7 @@ public class UIUserInfo : MonoBehaviour
         }
         www.Dispose();
     }
-    private void SaveTextureToFile(Texture2D texture, string url)
+    private void SaveTextureToFile(Texture2D texture, string fileName)
     {
         byte[] imageBytes = texture.EncodeToPNG();
 
@@ -145,9 +145,9 @@ public class UIUserInfo : MonoBehaviour
             Directory.CreateDirectory(pngPath);
         }
         // FileMode.Create overwrites any earlier file with the same name.
-        FileStream fStream = File.Open(pngPath + url, FileMode.Create);
-        BinaryWriter writer2 = new BinaryWriter(fStream);
-        writer2.Write(imageBytes);
+        FileStream fStream = File.Open(pngPath + fileName, FileMode.Create);
+        BinaryWriter writer = new BinaryWriter(fStream);
+        writer.Write(imageBytes);
         fStream.Close();
     }
     void Update()

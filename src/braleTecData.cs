@@ -591,8 +591,8 @@ public class braleTecData : MonoBehaviour {
         // are saved.
         List<int> tempBoostNum=new List<int>();
         if(myJson.ContainsKey("BoostNum")){
-            foreach(object babb in myJson.GetJsonArray("BoostNum")){
-                tempBoostNum.Add((babb as SimpleJson.JsonObject).GetInt("num"));
+            foreach(object item in myJson.GetJsonArray("BoostNum")){
+                tempBoostNum.Add((item as SimpleJson.JsonObject).GetInt("num"));
             }
         }
         while(tempBoostNum.Count<3){
@@ -629,9 +629,9 @@ public class braleTecData : MonoBehaviour {
         //读取任务数据
         List<missonPassData> npassList= new List<missonPassData>();
         if(myJson.ContainsKey("myPassData")){
-            foreach(object babb in myJson.GetJsonArray("myPassData")){
+            foreach(object item in myJson.GetJsonArray("myPassData")){
                 //初始化
-                SimpleJson.JsonObject missonPass = babb as SimpleJson.JsonObject ;
+                SimpleJson.JsonObject missonPass = item as SimpleJson.JsonObject ;
                 missonPassData thisReturn = new missonPassData();
                 thisReturn.day = missonPass.GetInt("day");
                 thisReturn.order = missonPass.GetInt("order");
@@ -655,18 +655,18 @@ public class braleTecData : MonoBehaviour {
             
             
             //读取其他
-            List<int> bbb = new List<int>();
+            List<int> otherBoxs = new List<int>();
             // OtherBoxs is read without a ContainsKey check, so a wheel object lacking it fails
             // the whole load.
-            foreach(object babb in ttData.GetJsonArray("OtherBoxs")){
+            foreach(object item in ttData.GetJsonArray("OtherBoxs")){
                 //初始化
-                SimpleJson.JsonObject otherData = babb as SimpleJson.JsonObject ;
+                SimpleJson.JsonObject otherData = item as SimpleJson.JsonObject ;
                 int newOther = otherData.GetInt("num");
 
                 //保存
-                bbb.Add(newOther);
+                otherBoxs.Add(newOther);
             }
-            newttData.OtherBoxs = bbb;
+            newttData.OtherBoxs = otherBoxs;
         }
 
         
@@ -693,15 +693,15 @@ public class braleTecData : MonoBehaviour {
 
         myJson.Add("PopoRedPack",myData.PopoRedPack);
         //存储道具
-        SimpleJson.JsonArray bJA =new SimpleJson.JsonArray();
+        SimpleJson.JsonArray boostJson =new SimpleJson.JsonArray();
         // Boost counts are stored as objects holding "num" so the reader can take them back by
         // that key.
-        foreach(int bid in myData.BoostNum){
-            SimpleJson.JsonObject bb= new SimpleJson.JsonObject();
-            bb.Add("num",bid);
-            bJA.Add(bb);
+        foreach(int num in myData.BoostNum){
+            SimpleJson.JsonObject itemJson= new SimpleJson.JsonObject();
+            itemJson.Add("num",num);
+            boostJson.Add(itemJson);
         }        
-        myJson.Add("BoostNum",bJA);
+        myJson.Add("BoostNum",boostJson);
         //存储用户
         SimpleJson.JsonObject JUserInfo= new SimpleJson.JsonObject();
         JUserInfo.Add("openid",myData.myUserInfo.openid);
@@ -723,11 +723,11 @@ public class braleTecData : MonoBehaviour {
         List<missonPassData> npassList = myData.myPassData;
         SimpleJson.JsonArray npassJA = new SimpleJson.JsonArray();
         //存数据
-        foreach(missonPassData bid in npassList){
-            SimpleJson.JsonObject bb= new SimpleJson.JsonObject();
-            bb.Add("day",bid.day);
-            bb.Add("order",bid.order);
-            npassJA.Add(bb);
+        foreach(missonPassData passData in npassList){
+            SimpleJson.JsonObject itemJson= new SimpleJson.JsonObject();
+            itemJson.Add("day",passData.day);
+            itemJson.Add("order",passData.order);
+            npassJA.Add(itemJson);
         }  
         myJson.Add("myPassData",npassJA);
 
@@ -738,14 +738,14 @@ public class braleTecData : MonoBehaviour {
         ttDataJson.Add("QuanNum",myData.myTurnTableData.QuanNum);
         ttDataJson.Add("AdProcess",myData.myTurnTableData.AdProcess);
 
-        SimpleJson.JsonArray npassJA2 = new SimpleJson.JsonArray();
+        SimpleJson.JsonArray otherBoxsJson = new SimpleJson.JsonArray();
 
-        foreach(int bid in myData.myTurnTableData.OtherBoxs){
-            SimpleJson.JsonObject bb= new SimpleJson.JsonObject();
-            bb.Add("num",bid);
-            npassJA2.Add(bb);
+        foreach(int boxID in myData.myTurnTableData.OtherBoxs){
+            SimpleJson.JsonObject itemJson= new SimpleJson.JsonObject();
+            itemJson.Add("num",boxID);
+            otherBoxsJson.Add(itemJson);
         }  
-        ttDataJson.Add("OtherBoxs",npassJA2);
+        ttDataJson.Add("OtherBoxs",otherBoxsJson);
 
         myJson.Add("myTurnTableData",ttDataJson);
 

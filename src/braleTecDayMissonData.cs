@@ -28,9 +28,9 @@ public class braleTecDayMissonData:MonoBehaviour{
         List<Day_MissonData> newUserData=new List<Day_MissonData>();
         
         SimpleJson.JsonArray JSONArray = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonArray>(PlayerPrefs.GetString(dataUrl_DMD));
-        foreach(object babb in JSONArray)
+        foreach(object item in JSONArray)
         {
-            SimpleJson.JsonObject JSONObject = babb as SimpleJson.JsonObject;
+            SimpleJson.JsonObject JSONObject = item as SimpleJson.JsonObject;
             Day_MissonData temp = new Day_MissonData();
             temp.fuli = JSONObject.GetInt("fuli");
             temp.shipin = JSONObject.GetInt("shipin");
@@ -47,15 +47,15 @@ public class braleTecDayMissonData:MonoBehaviour{
     private static void writeDay_MissonDatas(){
         SimpleJson.JsonArray JSONArray = new SimpleJson.JsonArray ();
         
-        foreach(Day_MissonData babb in myDayMissonDataList)
+        foreach(Day_MissonData item in myDayMissonDataList)
         {
-            SimpleJson.JsonObject missonDIct = new SimpleJson.JsonObject ();
-            missonDIct.Add("fuli",babb.fuli);
-            missonDIct.Add("tiaozhan",babb.tiaozhan);
-            missonDIct.Add("shipin",babb.shipin);
-            missonDIct.Add("zuanpan",babb.zuanpan);
-            missonDIct.Add("linghongbao",babb.linghongbao);
-            JSONArray.Add(missonDIct);
+            SimpleJson.JsonObject missonDict = new SimpleJson.JsonObject ();
+            missonDict.Add("fuli",item.fuli);
+            missonDict.Add("tiaozhan",item.tiaozhan);
+            missonDict.Add("shipin",item.shipin);
+            missonDict.Add("zuanpan",item.zuanpan);
+            missonDict.Add("linghongbao",item.linghongbao);
+            JSONArray.Add(missonDict);
         }
 
         string myJsonString=JSONArray.ToString();

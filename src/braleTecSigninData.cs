@@ -32,21 +32,21 @@ public class braleTecSigninData : MonoBehaviour
 	//读UserData数据
 	static SigninData readData()
 	{
-		SigninData demoData = new SigninData();
+		SigninData data = new SigninData();
 		var jsonObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl) );
 		if(jsonObject.ContainsKey("Day"))
 		{
-			demoData.Day = jsonObject.GetInt("Day");
+			data.Day = jsonObject.GetInt("Day");
 		}
 		if(jsonObject.ContainsKey("VideoNum"))
 		{
-			demoData.VideoNum = jsonObject.GetInt("VideoNum");
+			data.VideoNum = jsonObject.GetInt("VideoNum");
 		}
 		if(jsonObject.ContainsKey("IsPass"))
 		{
-			demoData.IsPass = jsonObject.GetInt("IsPass");
+			data.IsPass = jsonObject.GetInt("IsPass");
 		}
-		return demoData;
+		return data;
 	}
 	//写UserData数据
 	static void writeData()

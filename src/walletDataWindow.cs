@@ -43,13 +43,13 @@ public class walletDataWindow : MonoBehaviour
             }
             else
             {
-                GameObject mediation_item = Instantiate(Resources.Load("Prefabs/WalletDataItem") as GameObject, Vector3.zero, Quaternion.identity);
+                GameObject newItem = Instantiate(Resources.Load("Prefabs/WalletDataItem") as GameObject, Vector3.zero, Quaternion.identity);
                 // Prefab is set up after parenting, resetting local position and scale so the
                 // content's transform does not carry over.
-                mediation_item.transform.SetParent(walletDataView_Contect);
-                mediation_item.transform.localPosition = Vector3.zero;
-                mediation_item.transform.localScale = Vector3.one;
-                mediation_item.GetComponent<WalletDataItem>().setWalletData(itemData[i]);
+                newItem.transform.SetParent(walletDataView_Contect);
+                newItem.transform.localPosition = Vector3.zero;
+                newItem.transform.localScale = Vector3.one;
+                newItem.GetComponent<WalletDataItem>().setWalletData(itemData[i]);
             }
 
         }

@@ -17,25 +17,25 @@ public class walletHRWindow : MonoBehaviour {
     private void switchData()
     {
         //提现档位列表数量
-        int response_Count = walletView_Contect.childCount;
+        int nowCount = walletView_Contect.childCount;
         for (int i = 0; i < braleTecCashVidoeConditionData.cashListCount; i++)
         {
-            if (i < response_Count)//如果列表中存在
+            if (i < nowCount)//如果列表中存在
             {
                 walletView_Contect.GetChild(i).GetComponent<HrWalletItem>().init(braleTecCashVidoeConditionData.GetData(i));
                 walletView_Contect.GetChild(i).gameObject.SetActive(true);
             }
             else//列表中不存在则新建
             {
-                GameObject m_function = Instantiate(Resources.Load("Prefabs/HrWalletItem"), Vector3.zero, Quaternion.identity) as GameObject;
-                m_function.transform.SetParent(walletView_Contect);
-                m_function.transform.localPosition = Vector3.zero;
-                m_function.transform.localScale = Vector3.one;
-                m_function.GetComponent<HrWalletItem>().init(braleTecCashVidoeConditionData.GetData(i));
+                GameObject newItem = Instantiate(Resources.Load("Prefabs/HrWalletItem"), Vector3.zero, Quaternion.identity) as GameObject;
+                newItem.transform.SetParent(walletView_Contect);
+                newItem.transform.localPosition = Vector3.zero;
+                newItem.transform.localScale = Vector3.one;
+                newItem.GetComponent<HrWalletItem>().init(braleTecCashVidoeConditionData.GetData(i));
             }
         }
         //剩余列表中有东西，那么就隐藏掉
-        for (int i = braleTecCashVidoeConditionData.cashListCount; i < response_Count; i++)
+        for (int i = braleTecCashVidoeConditionData.cashListCount; i < nowCount; i++)
         {
             walletView_Contect.GetChild(i).gameObject.SetActive(false);
         }

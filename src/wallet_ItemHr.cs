@@ -67,16 +67,16 @@ public class wallet_ItemHr : MonoBehaviour
 
         // Today's day is not counted until it is signed: signinDay 3 with isPass 0 gives 2
         // finished days.
-        int nowDaySB = braleTecData.mySigninData().signinDay;
+        int signDay = braleTecData.mySigninData().signinDay;
         if (braleTecData.mySigninData().isPass == 0)
         {
-            nowDaySB--;
+            signDay--;
         }
 
 
-        if (nowDaySB > 0)
+        if (signDay > 0)
         {
-            lbMissonList[1].text = "需完成7天签到(当前第" + nowDaySB + "天)";
+            lbMissonList[1].text = "需完成7天签到(当前第" + signDay + "天)";
         }
         else
         {
@@ -85,7 +85,7 @@ public class wallet_ItemHr : MonoBehaviour
 
         // All 7 days are needed before the second tick shows; the third line and tick stay hidden
         // either way.
-        if (nowDaySB < 7)
+        if (signDay < 7)
         {
             lbMissonList[2].gameObject.SetActive(false);
             ImgMissonList[1].gameObject.SetActive(false);
