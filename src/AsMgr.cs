@@ -26,7 +26,7 @@ public class AsMgr : MonoBehaviour
     private CallBack _videoCB;
     private CallBack _videoCB_Fail;
 
-    private CallBack _windowbideoCB_close;
+    private CallBack _windowVideoCB_close;
 
     private float waitTime_ad = 0f;
 
@@ -167,7 +167,7 @@ public class AsMgr : MonoBehaviour
     }
     public void showWindowAD(CallBack cb = null)
     {
-        _windowbideoCB_close = cb;
+        _windowVideoCB_close = cb;
         callAs("showWindowAD", "");
     }
     public void windowVideoClose(string content)
@@ -175,10 +175,10 @@ public class AsMgr : MonoBehaviour
         braleTecData.ADD_EveryDay_VideoAD();//任务中的累计看视频
         braleTecCashVidoeConditionData.AddVideoCount();//提现视频挂中的看视频
         NetMgr.Post2actionVideo (2);//金币值转换计数
-        if (_windowbideoCB_close != null)
+        if (_windowVideoCB_close != null)
         {
-            _windowbideoCB_close();
-            _windowbideoCB_close = null;
+            _windowVideoCB_close();
+            _windowVideoCB_close = null;
         }
     }
 

@@ -59,19 +59,19 @@ public class BasicCircleGuidanceController : MonoBehaviour
         _currentOffsetY = _targetOffsetY * 10;
         rectTransform.sizeDelta = new Vector2(_targetOffsetX, _targetOffsetY);
 
-        if (mShink != null)
+        if (mShrink != null)
         {
-            StopCoroutine(mShink);
+            StopCoroutine(mShrink);
         }
         if(isPauseGame)
-        mShink = StartCoroutine(StartShink());
+        mShrink = StartCoroutine(StartShrink());
     }
 
 
-    Coroutine mShink;
+    Coroutine mShrink;
     bool isPauseGame;
 
-    private IEnumerator StartShink()
+    private IEnumerator StartShrink()
     {
         var lengthX = _currentOffsetX - _targetOffsetX;
         var lengthY = _currentOffsetY - _targetOffsetY;

@@ -142,10 +142,10 @@ public class WalletWindowMenu : MonoBehaviour
             MenuManager.Instance.authorizationWindow.SetActive(true);
             return;
         }
-        statTixian();
+        startTixian();
     }
 
-    void statTixian()
+    void startTixian()
     {
         float myCash = braleTecData.getCash();
         float tixianNum = cashMoney;
@@ -218,9 +218,9 @@ public class WalletWindowMenu : MonoBehaviour
         {
             if (res != null && res != "")
             {
-                SimpleJson.JsonObject data1 = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonObject>(res);
-                Debug.Log("##>>>>>>>[nomalCash_code]:" + data1.GetInt("code") + " msg " + data1.GetString("msg"));
-                if (data1.GetInt("code") == 0)
+                SimpleJson.JsonObject resJson = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonObject>(res);
+                Debug.Log("##>>>>>>>[nomalCash_code]:" + resJson.GetInt("code") + " msg " + resJson.GetString("msg"));
+                if (resJson.GetInt("code") == 0)
                 {
                     walletData newWalletData = new walletData();
                     newWalletData.type = "提现";
@@ -240,14 +240,14 @@ public class WalletWindowMenu : MonoBehaviour
                     braleTecTixianData.TixianComPlete(id);
                     updateData();
                 }
-                else if (data1.GetInt("code") == -14 ||
-                    data1.GetInt("code") == -15)
+                else if (resJson.GetInt("code") == -14 ||
+                    resJson.GetInt("code") == -15)
                 {
-                    MenuManager.Instance.ShowCommonNews(data1.GetString("msg"));
+                    MenuManager.Instance.ShowCommonNews(resJson.GetString("msg"));
                 }
                 else
                 {
-                    if (data1.GetString("msg").Contains("V2"))
+                    if (resJson.GetString("msg").Contains("V2"))
                     {
                         MenuManager.Instance.ShowCommonNews("微信未实名认证");
                     }

@@ -183,7 +183,7 @@ public class WalletWindowMenu2 : MonoBehaviour
 
         //测试埋点
         SetYm();
-        statTixian();
+        startTixian();
     }
 
     void SetYm()
@@ -243,7 +243,7 @@ public class WalletWindowMenu2 : MonoBehaviour
         }
     }
 
-    void statTixian()
+    void startTixian()
     {
         float myCash = braleTecData.getCash();
         float tixianNum = cashMoney;
@@ -286,14 +286,14 @@ public class WalletWindowMenu2 : MonoBehaviour
                 return;
             }
 
-            int scignDay = braleTecData.mySigninData().signinDay;
+            int signDay = braleTecData.mySigninData().signinDay;
             if (braleTecData.mySigninData().isPass != 0)
             {
-                scignDay = scignDay+1;
+                signDay = signDay+1;
             }
-            if (scignDay < 7)
+            if (signDay < 7)
             {
-                MenuManager.Instance.ShowCommonNews("需要完成7天签到（当前第"+scignDay+"天）");
+                MenuManager.Instance.ShowCommonNews("需要完成7天签到（当前第"+signDay+"天）");
                 return;
             }
             MenuManager.Instance.ShowCommonNews("提现请求已申请！");
@@ -322,16 +322,16 @@ public class WalletWindowMenu2 : MonoBehaviour
                     return;
                 }
 
-                int scignDay = braleTecData.mySigninData().signinDay;
+                int signDay = braleTecData.mySigninData().signinDay;
                 if (braleTecData.mySigninData().isPass == 0)
                 {
-                    scignDay = scignDay-1;
+                    signDay = signDay-1;
                 }
-                if (scignDay < 7)
+                if (signDay < 7)
                 {
-                    if(scignDay > 0)
+                    if(signDay > 0)
                     {
-                        MenuManager.Instance.ShowCommonNews("需要完成7天签到（当前第" + scignDay + "天）");
+                        MenuManager.Instance.ShowCommonNews("需要完成7天签到（当前第" + signDay + "天）");
 
                     }
                     else { MenuManager.Instance.ShowCommonNews("尚未签到！"); }
@@ -430,9 +430,9 @@ public class WalletWindowMenu2 : MonoBehaviour
         {
             if (res != null && res != "")
             {
-                SimpleJson.JsonObject data1 = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonObject>(res);
-                Debug.Log("##>>>>>>>[userCash_code]:"+ data1.GetInt("code") + " msg "+ data1.GetString("msg"));
-                if (data1.GetInt("code") == 0)
+                SimpleJson.JsonObject resJson = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonObject>(res);
+                Debug.Log("##>>>>>>>[userCash_code]:"+ resJson.GetInt("code") + " msg "+ resJson.GetString("msg"));
+                if (resJson.GetInt("code") == 0)
                 {
                     if (id == (Signin_TixianButtons.Count + Basic_TixianButtons.Count))
                     {
@@ -455,27 +455,27 @@ public class WalletWindowMenu2 : MonoBehaviour
                     braleTecTixianData.TixianComPlete(id);
                     updateData();
                 }
-                else if (data1.GetInt("code") == -14)
+                else if (resJson.GetInt("code") == -14)
                 {
                     braleTecTixianData.TixianComPlete(id);
                     updateData();
-                    MenuManager.Instance.ShowCommonNews(data1.GetString("msg"));
+                    MenuManager.Instance.ShowCommonNews(resJson.GetString("msg"));
                 }
-                else if (data1.GetInt("code") == -15)
+                else if (resJson.GetInt("code") == -15)
                 {
-                    MenuManager.Instance.ShowCommonNews(data1.GetString("msg"));
+                    MenuManager.Instance.ShowCommonNews(resJson.GetString("msg"));
                 }
-                else if (data1.GetInt("code") == -19)
+                else if (resJson.GetInt("code") == -19)
                 {
-                    SimpleJson.JsonObject data = data1.GetJsonObject("data");
-                    int watAdNum = data.GetInt("finish");
+                    SimpleJson.JsonObject data = resJson.GetJsonObject("data");
+                    int watchAdNum = data.GetInt("finish");
                     int needAdNum = data.GetInt("need");
-                    braleTecData.changeVideoAD(watAdNum);
-                    MenuManager.Instance.showWalletVideoTipsWindow(watAdNum, needAdNum);
+                    braleTecData.changeVideoAD(watchAdNum);
+                    MenuManager.Instance.showWalletVideoTipsWindow(watchAdNum, needAdNum);
                 }
                 else
                 {
-                    MenuManager.Instance.ShowCommonNews(data1.GetString("msg"));
+                    MenuManager.Instance.ShowCommonNews(resJson.GetString("msg"));
                 }
             }
             else

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SimpleJson;
 public class braleTecTixianData : MonoBehaviour 
 {
-	static List<int> myTixianDemoData = new List<int>();
+	static List<int> myTixianData = new List<int>();
 	static int MaxTixianButtonNum = 14;
 	static string dataUrl_TXDD = "braleTec_QMPPL_UserData_TixianDemoData";
 
@@ -14,12 +14,12 @@ public class braleTecTixianData : MonoBehaviour
 	{
 		if(PlayerPrefs.HasKey(dataUrl_TXDD) && PlayerPrefs.GetString(dataUrl_TXDD) != "")
 		{//获取UserData
-			myTixianDemoData = readTixianData();
+			myTixianData = readTixianData();
 		}else{
-			myTixianDemoData = new List<int>();
+			myTixianData = new List<int>();
 			for(int i=0;i<MaxTixianButtonNum;i++)
 			{
-				myTixianDemoData.Add (0);
+				myTixianData.Add (0);
 			}
 			writeTXD_Data ();
 		}
@@ -34,13 +34,13 @@ public class braleTecTixianData : MonoBehaviour
 		if(jsonArray.Count != MaxTixianButtonNum)
 		{
 			PlayerPrefs.DeleteKey(dataUrl_TXDD);
-			myTixianDemoData = new List<int>();
+			myTixianData = new List<int>();
 			for(int i=0;i<MaxTixianButtonNum;i++)
 			{
-				myTixianDemoData.Add (0);
+				myTixianData.Add (0);
 			}
 			writeTXD_Data ();
-			newList = myTixianDemoData;
+			newList = myTixianData;
 		}else{
 			foreach (var item  in jsonArray)
 			{
@@ -54,7 +54,7 @@ public class braleTecTixianData : MonoBehaviour
 	static void writeTXD_Data()
 	{
 		var jsonArray = new JsonArray ();
-		foreach (var item in myTixianDemoData)
+		foreach (var item in myTixianData)
 		{
 			var jsonObject = new SimpleJson.JsonObject ();
 			jsonObject.Add("ID",item);
@@ -66,22 +66,22 @@ public class braleTecTixianData : MonoBehaviour
 
 	public static void TixianComPlete(int id)//set one
 	{
-		if(id >= myTixianDemoData.Count)
+		if(id >= myTixianData.Count)
 		{
 			return;
 		}
-		myTixianDemoData[id] = 1;
+		myTixianData[id] = 1;
 		writeTXD_Data ();
 
 		getNowPassLevel ();
 	}
 	public static int getMyTixianData(int id)
 	{
-		if(id >= myTixianDemoData.Count)
+		if(id >= myTixianData.Count)
 		{
 			return -1;
 		}
-		return myTixianDemoData[id];
+		return myTixianData[id];
 	}
 
 	public static void getNowPassLevel()
