@@ -35,7 +35,7 @@ public class HrWalletItem : MonoBehaviour {
         maxVideo = data.video;
         maxLevel = data.level;
         cashNum = (float)Math.Round(data.money / 100f,2);
-        isPass = data.pass == 0 ? false : true;
+        isPass = data.pass != 0;
 
         lbCash.text = cashNum + "元";
         lbType.text = cashNum + "元现金";
