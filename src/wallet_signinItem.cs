@@ -68,7 +68,7 @@ public class wallet_signinItem : MonoBehaviour
         else
         {
             braleTecSigninData.signinCompete();
-            UpdataData(); ;
+            UpdataData();
         }
     }
 }
